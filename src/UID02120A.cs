@@ -103,7 +103,7 @@ namespace Ixlelin.UserPanel {
                 _UID02120AV.ZZLookup = _UID02120AV.ZZPanels["UID02120A", "lookup"];
                 _UID02120AV.ZZWebOption = _UID02120AV.ZZPanels["UID02120A", "column"];
                 _UID02120AV.ZZEventStage = _UID02120AV.ZZPanels["UID02120A", "stage"];
-                oWebWxfPanel.VIEW_STATUS = _UID02120AV.ZZPanels.getVContexts("UID02120A", "view_status");
+                _UID02120AV.ZZWxfPanel.VIEW_STATUS = _UID02120AV.ZZPanels.getVContexts("UID02120A", "view_status");
 
                 _UID02120AE.DELY_CODE = _UID02120AV.ZZPanels["UID02120A", "XDELY_CODE"];
             }

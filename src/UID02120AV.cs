@@ -829,6 +829,12 @@ namespace Ixlelin.UserPanel {
 			set { _WebOption.Text = value; }
 		}
 		#endregion
+		/// <summary>
+		/// The list the window renders, so ACTIVETAB can restore its view status.
+		/// </summary>
+		public WebCellsPanel ZZWxfPanel {
+			get { return _WebCellsPanel; }
+		}
 		#region XEventArgs
 		/// <summary>
 		/// OnInit replaces these panels with the ones built from the tab definitions. A value set
