@@ -163,9 +163,11 @@ namespace Ixlelin.Framework.Util {
 			return HttpContext.Current == null ? "" : Posted(HttpContext.Current.Request)[cName] ?? "";
 		}
 
-		/// <summary>The database file named by the DbName setting, from the application's folder.</summary>
+		private static string _DbName;
+
+		/// <summary>The database file named by the DbName setting, from the application's folder; read once.</summary>
 		public static string DbName() {
-			return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ConfigurationManager.AppSettings["DbName"]);
+			return _DbName = _DbName ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ConfigurationManager.AppSettings["DbName"]);
 		}
 
 		/// <summary>The query string's values, with the posted form's over them.</summary>
