@@ -18,17 +18,8 @@ namespace Tests {
 				+ "INSERT INTO DELYTBM (DELY_CODE, DELY_NAME01, DELY_ADR01, CTRY_CODE) VALUES ('A01', 'Alpha', 'Harbour Rd', 'TW'), ('B02', 'Beta', '', ''), ('C03', 'Gamma', '', '');");
 		}
 
-		protected void Sql(string cSql) {
-			using (SqliteConnection objConnection = new SqliteConnection("Data Source=" + DbName)) {
-				objConnection.Open();
-				using (SqliteCommand objCommand = objConnection.CreateCommand()) {
-					objCommand.CommandText = cSql;
-					objCommand.ExecuteNonQuery();
-				}
-			}
-		}
-
-		protected string Scalar(string cSql) {
+		/// <summary>Runs the statements and gives the first value a query returns.</summary>
+		protected string Sql(string cSql) {
 			using (SqliteConnection objConnection = new SqliteConnection("Data Source=" + DbName)) {
 				objConnection.Open();
 				using (SqliteCommand objCommand = objConnection.CreateCommand()) {

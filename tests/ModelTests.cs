@@ -76,8 +76,8 @@ namespace Tests {
 			UID02120AE _Result = _UID02120AM.AddNew(New("  D04 ", "Delta", "TW", "KHH"));
 			_UID02120AM.Trans.Commit();
 			Assert.Equal("", Errors(_Result));
-			Assert.Equal("D04|Delta|TW|KHH|ADMIN|S1|70", Scalar("SELECT DELY_CODE || '|' || DELY_NAME01 || '|' || CTRY_CODE || '|' || DELY_PORT || '|' || ZADD_USER || '|' || ZSECURITY_CODE1 || '|' || ZSECURITY_RIGHT FROM DELYTBM WHERE DELY_CODE = 'D04'"));
-			Assert.NotEqual("", Scalar("SELECT ZADD_DATE FROM DELYTBM WHERE DELY_CODE = 'D04'"));
+			Assert.Equal("D04|Delta|TW|KHH|ADMIN|S1|70", Sql("SELECT DELY_CODE || '|' || DELY_NAME01 || '|' || CTRY_CODE || '|' || DELY_PORT || '|' || ZADD_USER || '|' || ZSECURITY_CODE1 || '|' || ZSECURITY_RIGHT FROM DELYTBM WHERE DELY_CODE = 'D04'"));
+			Assert.NotEqual("", Sql("SELECT ZADD_DATE FROM DELYTBM WHERE DELY_CODE = 'D04'"));
 			Assert.Equal("ADMIN", _Result.UZADD_USER);
 			Assert.Equal("S1", _Result.USECURITY_CODE1);
 		}
@@ -88,14 +88,14 @@ namespace Tests {
 			Assert.Equal("DELY_CODE:DataExist", Errors(Model().AddNew(New("A01", "Again"))));
 			List<UID02120AE> _Results = Model().Verify(new List<UID02120AE> { New("E05", "Epsilon", "TW"), New("F06", "") });
 			Assert.Equal(new[] { "", "DELY_NAME01:DataMiss" }, _Results.Select(Errors));
-			Assert.Equal("3", Scalar("SELECT COUNT(*) FROM DELYTBM"));
+			Assert.Equal("3", Sql("SELECT COUNT(*) FROM DELYTBM"));
 		}
 
 		[Fact]
 		public void UpdateSavesWithChangeStamps() {
 			UID02120AE _Result = Model().Update(New("B02", "Beta Two", "TW"));
 			Assert.Equal("", Errors(_Result));
-			Assert.Equal("Beta Two|TW|ADMIN", Scalar("SELECT DELY_NAME01 || '|' || CTRY_CODE || '|' || ZCHG_USER FROM DELYTBM WHERE DELY_CODE = 'B02'"));
+			Assert.Equal("Beta Two|TW|ADMIN", Sql("SELECT DELY_NAME01 || '|' || CTRY_CODE || '|' || ZCHG_USER FROM DELYTBM WHERE DELY_CODE = 'B02'"));
 			Assert.NotEqual("", _Result.UZCHG_DATE);
 			Assert.Equal("DELY_CODE:DataNotFd", Errors(Model().Update(New("Z99", "Nobody"))));
 		}
@@ -103,7 +103,7 @@ namespace Tests {
 		[Fact]
 		public void DeleteRemovesTheRecord() {
 			Assert.Equal("", Errors(Model().Delete(New("B02", ""))));
-			Assert.Equal("A01,C03", Scalar("SELECT GROUP_CONCAT(DELY_CODE) FROM DELYTBM"));
+			Assert.Equal("A01,C03", Sql("SELECT GROUP_CONCAT(DELY_CODE) FROM DELYTBM"));
 			Assert.Equal("DELY_CODE:DataNotFd", Errors(Model().Delete(New("B02", ""))));
 		}
 
@@ -154,7 +154,7 @@ namespace Tests {
 			Assert.Equal("UID02120A:NotAddnewRight", Errors(_UID02120AM.AddNew(New("D04", "Delta"))));
 			Assert.Equal("UID02120A:NotUpdateRight", Errors(_UID02120AM.Update(New("A01", "Alpha"))));
 			Assert.Equal("UID02120A:NotDeleteRight", Errors(_UID02120AM.Delete(New("A01", ""))));
-			Assert.Equal("3", Scalar("SELECT COUNT(*) FROM DELYTBM"));
+			Assert.Equal("3", Sql("SELECT COUNT(*) FROM DELYTBM"));
 		}
 	}
 }

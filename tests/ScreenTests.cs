@@ -127,7 +127,7 @@ namespace Tests {
 			Post("SAVE", "VIEW", "", "Txt_DELYTBM_DELY_CODE=D04", "Txt_DELYTBM_DELY_NAME01=Delta");
 			Assert.Equal("", Errors);
 			Assert.Equal("VIEW", Field("ZZVIEW_STATUS_CODE"));
-			Assert.Equal("Delta|TW|ADMIN", Scalar("SELECT DELY_NAME01 || '|' || CTRY_CODE || '|' || ZADD_USER FROM DELYTBM WHERE DELY_CODE = 'D04'"));
+			Assert.Equal("Delta|TW|ADMIN", Sql("SELECT DELY_NAME01 || '|' || CTRY_CODE || '|' || ZADD_USER FROM DELYTBM WHERE DELY_CODE = 'D04'"));
 		}
 
 		[Fact]
@@ -138,7 +138,7 @@ namespace Tests {
 			Assert.Equal("DELY_NAME01: DataMiss ,DELY_PORT: DataNotFd NOPE", Errors);
 			Assert.Equal("ADDNEW", Field("ZZVIEW_STATUS_CODE"));
 			Assert.Equal("NOPE", Field("Txt_DELYTBM_DELY_PORT"));
-			Assert.Equal("3", Scalar("SELECT COUNT(*) FROM DELYTBM"));
+			Assert.Equal("3", Sql("SELECT COUNT(*) FROM DELYTBM"));
 		}
 
 		[Fact]
@@ -148,7 +148,7 @@ namespace Tests {
 			Assert.Equal("UPDATE", Field("ZZVIEW_STATUS_CODE"));
 			Assert.DoesNotContain("name=\"Txt_DELYTBM_DELY_NAME01\" value=\"Alpha\" maxlength=\"40\" readonly", _Page);
 			Post("SAVE", "VIEW", "", "Txt_DELYTBM_DELY_NAME01=Alpha Two", "Txt_DELYTBM_DELY_PORT=KHH");
-			Assert.Equal("Alpha Two|KHH|ADMIN", Scalar("SELECT DELY_NAME01 || '|' || DELY_PORT || '|' || ZCHG_USER FROM DELYTBM WHERE DELY_CODE = 'A01'"));
+			Assert.Equal("Alpha Two|KHH|ADMIN", Sql("SELECT DELY_NAME01 || '|' || DELY_PORT || '|' || ZCHG_USER FROM DELYTBM WHERE DELY_CODE = 'A01'"));
 		}
 
 		[Fact]
@@ -159,7 +159,7 @@ namespace Tests {
 			Assert.Equal(new[] { "A01", "C03*" }, List);
 			Post("DELETE", "VIEW");
 			Assert.Equal("DELY_CODE: DataEOF DataEOF", Errors);
-			Assert.Equal("A01", Scalar("SELECT GROUP_CONCAT(DELY_CODE) FROM DELYTBM"));
+			Assert.Equal("A01", Sql("SELECT GROUP_CONCAT(DELY_CODE) FROM DELYTBM"));
 		}
 
 		[Fact]
