@@ -84,7 +84,7 @@ namespace Ixlelin.UserPanel {
                     _XEventArgs.Data["LOOKUP_COLUMN_NAME"] = "DELY_CODE";
 
                     _UID02120AV.ZZPanels["UID02120A", "lookup"] = _UID02120AV.ZZLookup;
-                    _UID02120AV.ZZPanels["UID02120A", "column"] = _UID02120AV.ZZLookup;
+                    _UID02120AV.ZZPanels["UID02120A", "column"] = _UID02120AV.ZZWebOption;
                 }
 
             } else if (cDefined_Code == "PICKUP") {

@@ -109,6 +109,7 @@ namespace Ixlelin.UserPanel
 					}
 				}
 			}
+			_DataPermission.TABLE_NAME = "DELYTBM";
 			return _Entity;
 		} 
 
@@ -170,7 +171,7 @@ oZZQLite.AddXWhereClause("", objEventArgs.Data["T3"], objEventArgs.Data["V3"]);
 				oZZQLite.Make();
 				Dot.StreamObject.QueryRows oQueryRows = new Dot.StreamObject.QueryRows(this.Trans);
 				oQueryRows.CommandText = oZZQLite.SQLStatement;
-				oQueryRows.Top = 10;
+				oQueryRows.Top = objEventArgs.Top+1;
 				oQueryRows.Open();
 				Wxf objWxf = new Wxf();
 				objWxf.XDeclareStart();

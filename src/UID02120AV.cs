@@ -285,7 +285,7 @@ namespace Ixlelin.UserPanel {
 				// When the any-column entry exists, the option list is hidden. The search then
 				// runs across all columns without the user picking one.
 				_WebOption.STATUS_CODE = "HIDDEN";
-				_WebOption.VIEW_STAGEU_CODE = "HIDDEN";
+				_WebOption.VIEW_STATUS_CODE = "HIDDEN";
 			}
 			//UID02120A
 			_WebOption.Add("DELYTBM.DELY_CODE", _Captions.Caption(UID_CODE, "lbl_DELY_CODE"));
@@ -709,6 +709,7 @@ namespace Ixlelin.UserPanel {
 			objXWebBTNSFUNS.DATA_STATUS_CODE = _UID02120AEntity.DATA_STATUS_CODE;
 			objXWebBTNSFUNS.Process();
 			if (objXWebBTNSFUNS.BTNS != null) {
+				objWebBTNS.AddRange(objXWebBTNSFUNS.BTNS);
 			}
 			#endregion
 			#region XWebBTNS-PRINT
@@ -721,6 +722,7 @@ namespace Ixlelin.UserPanel {
 			objXWebBTNSPRINT.DATA_STATUS_CODE = _UID02120AEntity.DATA_STATUS_CODE;
 			objXWebBTNSPRINT.Process();
 			if (objXWebBTNSPRINT.BTNS != null) {
+				objWebBTNS.AddRange(objXWebBTNSPRINT.BTNS);
 			}
 			#endregion
 			#endregion

@@ -174,7 +174,6 @@ namespace Ixlelin.Framework.UI {
 		public string Name { get; set; }
 		public string STATUS_CODE { get; set; }
 		public string VIEW_STATUS_CODE { get; set; }
-		public string VIEW_STAGEU_CODE { get; set; }
 
 		public void Add(string cKey, string cCaption) {
 			_Items.Add(new KeyValuePair<string, string>(cKey, cCaption));

@@ -138,6 +138,8 @@ namespace Tests {
 			Spliter _Spliter = new Spliter(objWxf.Single()["PK_DATA"]) { Separator = '|', Separatorb = '=', DecodeBase64 = true };
 			_Spliter.Split();
 			Assert.Equal("B02", _Spliter["DELY_CODE"]);
+			Sql("WITH RECURSIVE n(i) AS (SELECT 10 UNION ALL SELECT i + 1 FROM n WHERE i < 29) INSERT INTO DELYTBM (DELY_CODE, DELY_NAME01) SELECT 'K' || i, 'Row' FROM n");
+			Assert.Equal(13, Model().Search(new XEventArgs { Top = 12 }, new UID02120AE()).Wxf.Count);
 		}
 
 		[Fact]

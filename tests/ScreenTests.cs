@@ -53,10 +53,13 @@ namespace Tests {
 
 		[Fact]
 		public void OpensWithCaptionsToolbarLookupListAndFirstRecord() {
+			Sql("INSERT INTO ZZBTNS VALUES ('UID02120A_FUNS', 1, 'RECALC', 'VIEW', 'Recalculate', 'VIEW', ''), ('ADVANCE', 1, 'PRINT', 'VIEW', 'Print', 'VIEW', '')");
 			Open();
 			Assert.Equal("A01", Code);
 			Assert.Contains("<th>Name *</th>", _Page);
 			Assert.Contains("Z('NEXT','VIEW','')\">Next</button>", _Page);
+			Assert.Contains("Z('RECALC','VIEW','')\">Recalculate</button>", _Page);
+			Assert.Contains("Z('PRINT','VIEW','')\">Print</button>", _Page);
 			Assert.Contains("name=\"Txt_Quick_Text\"", _Page);
 			Assert.Equal(new[] { "A01*", "B02", "C03" }, List);
 			Assert.Contains("<th>Security code 1</th>", _Page);
