@@ -261,8 +261,8 @@ oZZQLite.AddXWhereClause("", objEventArgs.Data["T3"], objEventArgs.Data["V3"]);
 		objRetrieveEntity.OrderBy("DELY_CODE", BOOL_ASC); break;
     case "LOOKUP":
     
-        Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...LOOKUP_COLUMN_NAME...["+objEventArgs.Data["LOOKUP_COLUMN_NAME"], new object[0]);
-        Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...LOOKUP_DATA...["+objEventArgs.Data["LOOKUP_DATA"], new object[0]);
+        Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...LOOKUP_COLUMN_NAME...["+objEventArgs.Data["LOOKUP_COLUMN_NAME"]);
+        Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...LOOKUP_DATA...["+objEventArgs.Data["LOOKUP_DATA"]);
         string lookup_column_name_list = objEventArgs.Data["LOOKUP_COLUMN_NAME"];
         string lookup_data = objEventArgs.Data["LOOKUP_DATA"];
         lookup_column_name_list = lookup_column_name_list + ";";
@@ -292,7 +292,7 @@ oZZQLite.AddXWhereClause("", objEventArgs.Data["T3"], objEventArgs.Data["V3"]);
 				}
 				_DataPermission.AccessCondition(objCondition);
 				List<DELYTBMEntity> DELYTBMEntitys = Trans.RetrieveEntitys<DELYTBMEntity>(objRetrieveEntity);
-				Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...123456...["+DELYTBMEntitys.Count, new object[0]);
+				Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...123456...["+DELYTBMEntitys.Count);
 				if(DELYTBMEntitys.Count == 0 && objEventArgs.UDEF_CODE == "NEXT")
 				{
 					_Entity.Exceptions.Add(new LogisticException("DELY_CODE", "DataEOF", "DataEOF"));
@@ -374,7 +374,7 @@ oZZQLite.AddXWhereClause("", objEventArgs.Data["T3"], objEventArgs.Data["V3"]);
 					
 					objDELYTBMEntity.DELY_CODE = _Entity.DELY_CODE;
 					Trans.RetrieveEntity(objDELYTBMEntity);
-					if(((EntityObject)objDELYTBMEntity).Verified)
+					if(objDELYTBMEntity.Verified)
 					{
 						_Entity.Exceptions.Add(new LogisticException("DELY_CODE", "DataExist", _Entity.DELY_CODE));
 						return _Entity;

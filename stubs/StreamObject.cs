@@ -333,7 +333,7 @@ namespace Dot.StreamObject {
 	public static class ZZTrace {
 		public static bool IXLELIN_DEBUG_LOG;
 
-		public static void Debug(string cFile, string cText, params object[] objArgs) {
+		public static void Debug(string cFile, string cText) {
 			if (IXLELIN_DEBUG_LOG) Console.Error.WriteLine(cFile + " " + cText);
 		}
 
