@@ -266,19 +266,19 @@ oZZQLite.AddXWhereClause("", objEventArgs.Data["T3"], objEventArgs.Data["V3"]);
         string lookup_column_name_list = objEventArgs.Data["LOOKUP_COLUMN_NAME"];
         string lookup_data = objEventArgs.Data["LOOKUP_DATA"];
         lookup_column_name_list = lookup_column_name_list + ";";
-        string[] lookup_column_name = lookup_column_name_list.Split(';');
-        for (int i=0; i<lookup_column_name.Length; i++)
+        string[] lookup_column_names = lookup_column_name_list.Split(';');
+        for (int i=0; i<lookup_column_names.Length; i++)
         {
-            string lookup_column_name_rxl_key = lookup_column_name[i];
+            string lookup_column_name = lookup_column_names[i];
             Dot.StreamObject.Condition objCondition2;
             if (objEventArgs.Data.Count > 1)
             {
                 objCondition2 = objCondition.NewCondition();
-                objCondition2.Expression(lookup_column_name_rxl_key, lookup_data);
+                objCondition2.Expression(lookup_column_name, lookup_data);
             }
 
             else
-                objCondition.Expression(lookup_column_name_rxl_key, lookup_data);
+                objCondition.Expression(lookup_column_name, lookup_data);
         }
         objRetrieveEntity.OrderBy("DELY_CODE", BOOL_ASC);
 		break;
