@@ -280,7 +280,6 @@ namespace Ixlelin.UserPanel {
         public override void OnInit(System.Web.HttpContext objHttpContext) {
             _UID02120AV.OnInit(objHttpContext);
             DbName = _UID02120AV.DbName;
-            DbName = _UID02120AV.DbName;
             // The event arguments and status code must be copied from the view after its OnInit
             // has filled them.
             this.ZZEventArgs = this._UID02120AV.ZZEventArgs;
