@@ -255,11 +255,11 @@ namespace Ixlelin.UserPanel {
 			_DocsPermission.Trans = Trans;
 			#endregion
 			#region DbTab
-			dbTab bliTabs = new dbTab();
-			bliTabs.UID_CODE = UID_CODE;
-			bliTabs.Trans = Trans;
-			bliTabs.Create();
-			objWebPanels = bliTabs.Panels;
+			dbTab oDbTab = new dbTab();
+			oDbTab.UID_CODE = UID_CODE;
+			oDbTab.Trans = Trans;
+			oDbTab.Create();
+			objWebPanels = oDbTab.Panels;
 			oWindow.AddPanels(objWebPanels);
 
 			#region TITLE
