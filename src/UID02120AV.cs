@@ -644,7 +644,6 @@ namespace Ixlelin.UserPanel {
 			oXForm.AuthObject(objDELYTBM_XUID_CODE);
 			#endregion
 
-			_Captions.Caption(UID_CODE, "lbl_XUID_CODE");
 			// Dependencies are processed only after all fixed and custom controls exist, so that
 			// they can refer to any of them.
 			objXDepend.Process();
