@@ -810,7 +810,7 @@ namespace Ixlelin.UserPanel {
 			set { _UID02120AEntity = value; }
 		}
 
-		#region WebOption
+		#region WebLookup
 		/// <summary>
 		/// The search text typed in the quick lookup. Together with ZZWebOption it decides the
 		/// filter in Render.
@@ -836,7 +836,7 @@ namespace Ixlelin.UserPanel {
 		public WebCellsPanel ZZWxfPanel {
 			get { return _WebCellsPanel; }
 		}
-		#region XEventArgs
+		#region WebPanels
 		/// <summary>
 		/// OnInit replaces these panels with the ones built from the tab definitions. A value set
 		/// before OnInit does not survive.
