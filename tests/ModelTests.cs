@@ -7,7 +7,7 @@ using Ixlelin.UserPanel;
 using Xunit;
 
 namespace Tests {
-	/// <summary>The model's jobs through UID02120AM, as UID02120AUI.Process joins it.</summary>
+	/// <summary>The model UID02120AM, joined as UID02120AUI.Process joins it.</summary>
 	public class ModelTests : Db {
 		private UID02120AM Model(string cLogon_Id = "ADMIN") {
 			UID02120AM _UID02120AM = new UID02120AM();

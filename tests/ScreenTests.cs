@@ -9,7 +9,7 @@ using Ixlelin.UserPanel;
 using Xunit;
 
 namespace Tests {
-	/// <summary>The screen's jobs through the start handler, posting back the page's own fields as a browser does.</summary>
+	/// <summary>The screen through the start handler, posting back the page's own fields as a browser does.</summary>
 	public class ScreenTests : Db {
 		private string _Page = "";
 
